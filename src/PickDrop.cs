@@ -1,0 +1,152 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Crane pick and drop driven by two buttons. Item zones enable Pick, park zones enable Drop.
+/// </summary>
+public class PickDrop : MonoBehaviour
+{
+    // Start is called before the first frame update
+    private Collider tmp;
+    private Collider temp_1;
+
+    private bool check;
+
+    private bool check_2;
+
+    private bool check_3;
+
+    public  Button btn_pic;
+    public Button btn_drop;
+
+    public GameObject part;
+
+    public GameObject Crane;
+    public GameObject Crane_2;
+
+    public GameObject sack;
+    
+    public List<Transform> pos;
+    private int index;
+    private int num;
+    
+    void Start()
+    {
+       // Drop targets, filled in the child order of part.
+       for(int i = 0; i < part.transform.childCount; i++)
+       {
+           pos.Add(part.transform.GetChild(i));
+       }
+
+       // Starting from i + 1 keeps child 0 visible and hides the rest.
+       for(int i = 0; i + 1 < sack.transform.childCount;i++)
+       {
+           sack.transform.GetChild(i + 1).gameObject.SetActive(false);
+       }
+    }
+ 
+
+   
+
+    // Update is called once per frame
+    void Update()
+    {
+      if(check_2)
+      {
+           // Each frame moves the item a Time.deltaTime fraction of the remaining distance, so it
+           // only nears the target. The 0.5 unit check below ends the move.
+           tmp.transform.position = Vector3.Lerp(tmp.transform.position,pos[index].position,Time.deltaTime);
+           tmp.transform.rotation = Quaternion.identity;
+           btn_drop.interactable = false;
+          if(Vector3.Distance(tmp.transform.position,pos[index].position) <= 0.50f)
+          {
+                test();
+          }
+      }
+       
+    }
+    void test()
+    {
+        // check_3 makes test() act once per drop, although Update keeps calling it.
+        if(check_3)
+        {
+            // Drops fill pos in order; more drops than children of part would index past pos.
+            index = index + 1;
+            GameManager.Instance.TaskComplete();
+            sack.transform.GetChild(num++).gameObject.SetActive(true);
+            check_3 = false;
+            check_2 = false;
+        }
+    }
+    public void Pick()
+    {
+        if(check)
+        {
+            print("Done Check");
+            btn_pic.interactable = false;
+            btn_drop.interactable = false;
+            // Parenting carries the item with the crane.
+            tmp.transform.parent = transform;
+            tmp.transform.GetChild(0).gameObject.SetActive(false);
+            // Untagging keeps the item from triggering Pick again.
+            tmp.tag = "Untagged";
+            tmp.gameObject.GetComponent<bl_MiniMapItem>().HideItem();
+            GameManager.Instance.TaskComplete();
+            check = false;
+        }
+        
+    }
+
+    public void Drop()
+    {
+       // Needs tmp and temp_1 already set by earlier Item and park triggers.
+       if(!check)
+       {
+           tmp.transform.parent = null;
+           btn_pic.interactable = false;
+           temp_1.gameObject.GetComponent<bl_MiniMapItem>().HideItem();
+           tmp.gameObject.GetComponent<bl_MiniMapItem>().HideItem();
+           check_2 = true;
+           check_3 = true;
+       }
+    }
+     private void OnTriggerEnter(Collider col)
+    {
+        if(col.gameObject.CompareTag("Item"))
+        {
+            tmp = col;
+            btn_pic.interactable = true;
+            check = true;
+        }
+
+        if(col.gameObject.CompareTag("park"))
+        {
+           btn_drop.interactable = true;
+           temp_1 = col;
+        }
+
+        if(col.gameObject.CompareTag("water"))
+        {
+            GameManager.Instance.GameLoose(0);
+        }
+
+          // Also swaps Crane for Crane_2.
+          if(col.gameObject.CompareTag("water"))
+        {
+            Crane.SetActive(false);
+            Crane_2.SetActive(true);
+            GameManager.Instance.GameLoose(0);
+        }
+    }
+
+    /// <summary>
+    /// Leaving any trigger disables both buttons.
+    /// </summary>
+    private void OnTriggerExit()
+    {
+       btn_pic.interactable = false;
+       btn_drop.interactable = false;
+    }
+    
+}
