@@ -38,6 +38,7 @@ public class CollisionDetection : MonoBehaviour
         if(check)
         {
             StartCoroutine(wait());
+            check = false;
         }
     }
     IEnumerator wait()
@@ -47,9 +48,7 @@ public class CollisionDetection : MonoBehaviour
         for(int i = 0; i < sack_2.transform.childCount; i++)
         {
             yield return new WaitForSeconds(0.5f);
-            // One Lerp by Time.deltaTime moves a sack only that fraction of the way, about 0.017
-            // of the distance at 60 fps.
-            sack_2.transform.GetChild(i).position = Vector3.Lerp(sack_2.transform.GetChild(i).position,pos[i].position,Time.deltaTime);
+            sack_2.transform.GetChild(i).position = pos[i].position;
             sack_2.transform.GetChild(i).rotation = Quaternion.identity;
         }
         yield return new WaitForSeconds(1.8f);
