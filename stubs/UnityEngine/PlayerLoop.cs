@@ -54,7 +54,7 @@ namespace UnityEngine
 
         // One frame: Start once, then Update, on each enabled script of an active object, then the
         // coroutines whose wait is over.
-        public static void Frame()
+        static void Frame()
         {
             frameCount++;
             MonoBehaviour[] behaviours = Object.FindObjectsOfType<MonoBehaviour>(false).Where(b => b.enabled).ToArray();
