@@ -35,7 +35,7 @@ namespace UnityEngine
             }
         }
 
-        // The stand-in's own look-up: every GameObject that is kept, with includeInactive as in Unity.
+        // Every kept GameObject, and each component on one, of type T; inactive ones too if asked.
         public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object
         {
             return GameObject.all.Where(g => includeInactive || g.activeInHierarchy)
