@@ -74,7 +74,7 @@ public class CollisionDetection : MonoBehaviour
           Truck.GetComponent<Rigidbody>().isKinematic = true;
           // Keeps the current height and moves only x and z.
           Truck.transform.position = new Vector3(251,Truck.transform.position.y,211);
-          Truck.transform.rotation = Quaternion.Euler(Truck.transform.rotation.x,360,Truck.transform.rotation.z);
+          Truck.transform.rotation = Quaternion.Euler(Truck.transform.eulerAngles.x,360,Truck.transform.eulerAngles.z);
           GameManager.Instance.TaskComplete();
       }
 
@@ -119,7 +119,7 @@ public class CollisionDetection : MonoBehaviour
           cement.SetActive(true);
           Fader.Instance.FadeOut(1); //Cam fade
           GameManager.Instance.TaskComplete();
-          Truck_final.transform.rotation = Quaternion.Euler(Truck.transform.rotation.x,180,Truck.transform.rotation.z);
+          Truck_final.transform.rotation = Quaternion.Euler(Truck_final.transform.eulerAngles.x,180,Truck_final.transform.eulerAngles.z);
            Truck_final.GetComponent<Rigidbody>().isKinematic = false;
           
     }

@@ -29,7 +29,6 @@ public class PickDrop : MonoBehaviour
     
     public List<Transform> pos;
     private int index;
-    private int num;
     
     void Start()
     {
@@ -74,7 +73,11 @@ public class PickDrop : MonoBehaviour
             // Drops fill pos in order; more drops than children of part would index past pos.
             index = index + 1;
             GameManager.Instance.TaskComplete();
-            sack.transform.GetChild(num++).gameObject.SetActive(true);
+            // The picked item has left sack, so child 0, if any is left, is the next one.
+            if(sack.transform.childCount > 0)
+            {
+                sack.transform.GetChild(0).gameObject.SetActive(true);
+            }
             check_3 = false;
             check_2 = false;
         }
@@ -100,8 +103,8 @@ public class PickDrop : MonoBehaviour
 
     public void Drop()
     {
-       // Needs tmp and temp_1 already set by earlier Item and park triggers.
-       if(!check)
+       // Acts only while the crane carries the item it picked; temp_1 is set by the park trigger.
+       if(!check && tmp != null && tmp.transform.parent == transform)
        {
            tmp.transform.parent = null;
            btn_pic.interactable = false;
@@ -136,7 +139,6 @@ public class PickDrop : MonoBehaviour
         {
             Crane.SetActive(false);
             Crane_2.SetActive(true);
-            GameManager.Instance.GameLoose(0);
         }
     }
 

@@ -39,27 +39,30 @@ public class JobTests
     }
 
     [Fact]
-    public void CranePicksAnItemAndDropsItOnTheFirstTarget()
+    public void CranePicksEachItemAndDropsItOnItsTarget()
     {
         Scene scene = new Scene(2);
-        scene.Act("Item");
-        scene.Act("pick");
-        scene.Play();
+        for(int i = 0; i < 3; i++)
+        {
+            scene.Act("Item");
+            scene.Act("pick");
+            scene.Play();
 
-        GameObject item = scene.Find("Crane/sack_0");
-        Assert.False(On(scene, "Crane/sack_0/marker"));
-        Assert.Equal("Untagged", item.tag);
-        Assert.True(item.GetComponent<bl_MiniMapItem>().hidden);
-        Assert.Equal(1, GameManager.Instance.tasksDone);
+            GameObject item = scene.Find("Crane/sack_" + i);
+            Assert.False(On(scene, "Crane/sack_" + i + "/marker"));
+            Assert.Equal("Untagged", item.tag);
+            Assert.True(item.GetComponent<bl_MiniMapItem>().hidden);
+            Assert.Equal(2 * i + 1, GameManager.Instance.tasksDone);
 
-        scene.Act("park");
-        scene.Act("drop");
-        scene.Play();
+            scene.Act("park");
+            scene.Act("drop");
+            scene.Play();
 
-        Assert.Null(item.transform.parent);
-        Assert.True(Vector3.Distance(item.transform.position, scene.Find("Crane/part/part_0").transform.position) <= 0.5f);
-        Assert.True(On(scene, "Crane/sack/sack_1"));
-        Assert.Equal(2, GameManager.Instance.tasksDone);
+            Assert.Null(item.transform.parent);
+            Assert.True(Vector3.Distance(item.transform.position, scene.Find("Crane/part/part_" + i).transform.position) <= 0.5f);
+            Assert.True(i == 2 || On(scene, "Crane/sack/sack_" + (i + 1)));
+            Assert.Equal(2 * i + 2, GameManager.Instance.tasksDone);
+        }
     }
 
     [Fact]

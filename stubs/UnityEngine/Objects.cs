@@ -149,6 +149,8 @@ namespace UnityEngine
             set => localRotation = parent == null ? value : Quaternion.Inverse(parent.rotation) * value;
         }
 
+        public Vector3 eulerAngles => rotation.eulerAngles;
+
         // Setting the parent keeps the world pose.
         public Transform parent
         {
