@@ -8,14 +8,14 @@ using UnityEngine.UI;
 public class PickDrop : MonoBehaviour
 {
     // Start is called before the first frame update
-    private Collider tmp;
-    private Collider temp_1;
+    private Collider item;
+    private Collider parkZone;
 
-    private bool check;
+    private bool canPick;
 
-    private bool check_2;
+    private bool dropping;
 
-    private bool check_3;
+    private bool dropPending;
 
     public  Button btn_pic;
     public Button btn_drop;
@@ -51,24 +51,24 @@ public class PickDrop : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-      if(check_2)
+      if(dropping)
       {
            // Each frame moves the item a Time.deltaTime fraction of the remaining distance, so it
            // only nears the target. The 0.5 unit check below ends the move.
-           tmp.transform.position = Vector3.Lerp(tmp.transform.position,pos[index].position,Time.deltaTime);
-           tmp.transform.rotation = Quaternion.identity;
+           item.transform.position = Vector3.Lerp(item.transform.position,pos[index].position,Time.deltaTime);
+           item.transform.rotation = Quaternion.identity;
            btn_drop.interactable = false;
-          if(Vector3.Distance(tmp.transform.position,pos[index].position) <= 0.50f)
+          if(Vector3.Distance(item.transform.position,pos[index].position) <= 0.50f)
           {
-                test();
+                Landed();
           }
       }
        
     }
-    void test()
+    void Landed()
     {
-        // check_3 makes test() act once per drop, although Update keeps calling it.
-        if(check_3)
+        // dropPending makes Landed() act once per drop, although Update keeps calling it.
+        if(dropPending)
         {
             // Drops fill pos in order; more drops than children of part would index past pos.
             index = index + 1;
@@ -78,55 +78,55 @@ public class PickDrop : MonoBehaviour
             {
                 sack.transform.GetChild(0).gameObject.SetActive(true);
             }
-            check_3 = false;
-            check_2 = false;
+            dropPending = false;
+            dropping = false;
         }
     }
     public void Pick()
     {
-        if(check)
+        if(canPick)
         {
             print("Done Check");
             btn_pic.interactable = false;
             btn_drop.interactable = false;
             // Parenting carries the item with the crane.
-            tmp.transform.parent = transform;
-            tmp.transform.GetChild(0).gameObject.SetActive(false);
+            item.transform.parent = transform;
+            item.transform.GetChild(0).gameObject.SetActive(false);
             // Untagging keeps the item from triggering Pick again.
-            tmp.tag = "Untagged";
-            tmp.gameObject.GetComponent<bl_MiniMapItem>().HideItem();
+            item.tag = "Untagged";
+            item.gameObject.GetComponent<bl_MiniMapItem>().HideItem();
             GameManager.Instance.TaskComplete();
-            check = false;
+            canPick = false;
         }
         
     }
 
     public void Drop()
     {
-       // Acts only while the crane carries the item it picked; temp_1 is set by the park trigger.
-       if(!check && tmp != null && tmp.transform.parent == transform)
+       // Acts only while the crane carries the item it picked; parkZone is set by the park trigger.
+       if(!canPick && item != null && item.transform.parent == transform)
        {
-           tmp.transform.parent = null;
+           item.transform.parent = null;
            btn_pic.interactable = false;
-           temp_1.gameObject.GetComponent<bl_MiniMapItem>().HideItem();
-           tmp.gameObject.GetComponent<bl_MiniMapItem>().HideItem();
-           check_2 = true;
-           check_3 = true;
+           parkZone.gameObject.GetComponent<bl_MiniMapItem>().HideItem();
+           item.gameObject.GetComponent<bl_MiniMapItem>().HideItem();
+           dropping = true;
+           dropPending = true;
        }
     }
      private void OnTriggerEnter(Collider col)
     {
         if(col.gameObject.CompareTag("Item"))
         {
-            tmp = col;
+            item = col;
             btn_pic.interactable = true;
-            check = true;
+            canPick = true;
         }
 
         if(col.gameObject.CompareTag("park"))
         {
            btn_drop.interactable = true;
-           temp_1 = col;
+           parkZone = col;
         }
 
         if(col.gameObject.CompareTag("water"))
