@@ -12,7 +12,7 @@ public class CollisionDetection : MonoBehaviour
     public List<Transform> pos;
     public GameObject sacks;
     public GameObject sack_2;
-    private bool check;
+    private bool unloadPending;
     public GameObject cam;
     public GameObject slide;
     public GameObject Truck;
@@ -20,7 +20,7 @@ public class CollisionDetection : MonoBehaviour
     public GameObject Trcuk_new;
     public GameObject Truck_final;
     public GameObject cement;
-    private Collider tmp;
+    private Collider lateZone;
     void Start()
     {
         // pos follows the child order of sacks, so pos[i] is the target for child i of sack_2.
@@ -29,19 +29,18 @@ public class CollisionDetection : MonoBehaviour
         {
             pos.Add(sacks.transform.GetChild(i));
         }
-        GetComponentInParent<Rigidbody>();
     }
     
     // Update is called once per frame
     void Update()
     {
-        if(check)
+        if(unloadPending)
         {
-            StartCoroutine(wait());
-            check = false;
+            StartCoroutine(Unload());
+            unloadPending = false;
         }
     }
-    IEnumerator wait()
+    IEnumerator Unload()
     {
       
         yield return new WaitForSeconds(1);
@@ -59,7 +58,7 @@ public class CollisionDetection : MonoBehaviour
       if(col.gameObject.CompareTag("Item"))
       {
           print("Congratulations");
-          check = true;
+          unloadPending = true;
           
       }
 
@@ -84,15 +83,15 @@ public class CollisionDetection : MonoBehaviour
           Trcuk_new.SetActive(true);
           GameManager.Instance.GameLoose(0);
       }
-      // StartCoroutine runs time() only up to its first yield, so control comes back on in this
-      // same frame. The truck stops only when time() makes it kinematic.
+      // StartCoroutine runs LoadCement() only up to its first yield, so control comes back on in
+      // this same frame. The truck stops only when LoadCement() makes it kinematic.
       if(col.gameObject.CompareTag("late"))
       {
-          // Kept so time() can hide this zone later.
-          tmp = col;
+          // Kept so LoadCement() can hide this zone later.
+          lateZone = col;
           col.gameObject.GetComponent<bl_MiniMapItem>().HideItem();
            Truck_final.GetComponent<RCC_CarControllerV3>().canControl = false;
-          StartCoroutine(time());
+          StartCoroutine(LoadCement());
           Truck_final.GetComponent<RCC_CarControllerV3>().canControl = true;
       }
 
@@ -108,12 +107,12 @@ public class CollisionDetection : MonoBehaviour
     /// Timeline: 0.5 s wait, fade in, another 0.5 s, hide zone and freeze, 2 s, show cement, fade
     /// out, complete the task, then unfreeze facing yaw 180. That is 3 s in all.
     /// </summary>
-    IEnumerator time()
+    IEnumerator LoadCement()
     {
          yield return new WaitForSeconds(0.5f);
          Fader.Instance.FadeIn(1); //Cam fade
          yield return new WaitForSeconds(0.5f);
-         tmp.gameObject.SetActive(false);
+         lateZone.gameObject.SetActive(false);
          Truck_final.GetComponent<Rigidbody>().isKinematic = true;
           yield return new WaitForSeconds(2);
           cement.SetActive(true);

@@ -109,19 +109,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
 
-        public T GetComponentInParent<T>()
-        {
-            for(Transform t = transform; t != null; t = t.parent)
-            {
-                T component = t.gameObject.GetComponent<T>();
-                if(component != null)
-                {
-                    return component;
-                }
-            }
-            return default;
-        }
-
         internal void CopyTo(GameObject owner)
         {
             Component copy = (Component)MemberwiseClone();
