@@ -16,7 +16,6 @@ public class PathMaker : MonoBehaviour
     public Transform dummy;
     private GameObject obj;
     public GameObject cam;
-    private bool check = true;
     void Start()
     {
         // Level 4 uses the cement emitter, so the original sand is hidden.
@@ -25,7 +24,7 @@ public class PathMaker : MonoBehaviour
            sand_orignal.SetActive(false);
         }
 
-        // Every sand child starts hidden. waited() reveals them one at a time in child order.
+        // Every sand child starts hidden. Reveal() shows them one at a time in child order.
         for(int i = 0; i < sand.transform.childCount; i++)
         {
             sand.transform.GetChild(i).gameObject.SetActive(false);
@@ -36,7 +35,7 @@ public class PathMaker : MonoBehaviour
     /// Spawns a cube at dummy and pushes it along world forward. The sand child shows after 1.5 s,
     /// and index advances only after 1 s more. Two triggers within 2.5 s reveal the same child.
     /// </summary>
-    IEnumerator waited()
+    IEnumerator Reveal()
     {
         obj = Instantiate(cube,dummy.transform.position,dummy.transform.rotation);
         obj.GetComponent<Rigidbody>().AddForce(Vector3.forward * 800);
@@ -57,7 +56,7 @@ public class PathMaker : MonoBehaviour
       if(col.gameObject.CompareTag("park"))
       {
         col.gameObject.GetComponent<bl_MiniMapItem>().HideItem();
-         StartCoroutine(waited());
+         StartCoroutine(Reveal());
         cam.GetComponent<RCC_Camera>().TPSDistance = 40;
         // Disabling the zone's collider stops it from firing again.
         col.enabled = false;
@@ -67,7 +66,7 @@ public class PathMaker : MonoBehaviour
       if(col.gameObject.CompareTag("late"))
       {
          col.gameObject.GetComponent<bl_MiniMapItem>().HideItem();
-        StartCoroutine(waited());
+        StartCoroutine(Reveal());
          // The late zone stops the vehicle, but the started coroutine still reveals sand.
          GetComponent<RCC_CarControllerV3>().canControl = false;
          GetComponent<Rigidbody>().isKinematic = true;
