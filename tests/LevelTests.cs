@@ -6,7 +6,7 @@ using Xunit;
 // The engine stand-in keeps one scene at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests
+public class LevelTests
 {
     static readonly string[] Vehicles = { "Crane", "Truck", "Cement_emiter", "Truck_2", "Buldozer", "Maker" };
 
